@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class ExitTextScript : MonoBehaviour
+{
+	
+	
+	void Start ()
+	{
+		
+	}
+
+	void OnMouseUp ()
+	{
+		Application.Quit ();
+
+	}
+	
+}
