@@ -28,7 +28,7 @@ public class CanvasNewGame : CanvasGame {
 	public override void DidHidePanelMain ()
 	{
 		base.DidHidePanelMain ();
-		if(gameMode != GameController.GameMode.NONE) {
+		if(gameMode != GameController.GameMode.None) {
 			GameController.gameMode = gameMode;
 			Application.LoadLevel("GameScene");
 		}

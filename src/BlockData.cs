@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class BlockData {
+	public int[,] matrix;
+	public int blockColor;
+}

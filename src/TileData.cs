@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class TileData {
+	public int shapeColorName;
+	public int bombCount;
+}
