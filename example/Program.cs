@@ -106,6 +106,10 @@ public static class Player {
 			Image image = o.GetComponent<Image>();
 			if (text != null) Console.WriteLine("  " + Root(o).name + " / " + o.name + ": " + text.text);
 			if (image != null && image.sprite != null) Console.WriteLine("  " + Root(o).name + " / " + o.name + ": [" + image.sprite.name + "]");
+			if (o.GetComponent<ThemeModeController>() != null) {
+				SpriteRenderer grid = o.GetComponent<SpriteRenderer>();
+				Console.WriteLine("  " + o.name + ": [" + grid.sprite.name + "] " + grid.color.r.ToString("0.00", CultureInfo.InvariantCulture));
+			}
 		}
 		GameController game = GameController.sharedGameController;
 		if (game == null) return;
