@@ -77,6 +77,7 @@ public static class Player {
 	}
 
 	static GameObject WaitingBlock(int k) {
+		if (GameController.sharedGameController == null) throw new InvalidOperationException("no block game is open");
 		return (GameObject)GameController.sharedGameController.blockList.GetComponent<BlockList>().listBlocks[k];
 	}
 

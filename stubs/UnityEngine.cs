@@ -60,7 +60,6 @@ public class GameObject : Object {
 		AddComponent<Transform>();
 	}
 	public GameObject gameObject { get { return this; } }
-	public bool activeSelf { get { return active; } }
 	public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 	public void SetActive(bool value) { active = value; }
 
@@ -247,7 +246,7 @@ public class Camera : Behaviour {
 	public Ray ScreenPointToRay(Vector3 point) { return new Ray { origin = ScreenToWorldPoint(point) }; }
 }
 
-public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+public enum TouchPhase { Began, Moved, Ended }
 
 public struct Touch {
 	public TouchPhase phase;

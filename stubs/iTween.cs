@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class iTween {
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { loop, pingPong }
 	public enum EaseType { linear, easeOutExpo, easeOutBack, easeInOutBack, easeInOutBounce, easeOutElastic }
 
 	// Keys are read case-insensitively, as iTween does.

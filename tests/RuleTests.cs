@@ -89,10 +89,10 @@ public class RuleTests : GameTest {
 		Play(10, "Bomb");
 		Transform bomb = Board.matrixFill[3, 3].transform.Find("Bomb");
 		GameObject warning = bomb.Find("BombWarning").gameObject;
-		Assert.False(warning.activeSelf);
+		Assert.False(warning.activeInHierarchy);
 		Do("place 0 0 0");
 		Assert.Equal("3", bomb.GetComponent<Bomb>().textBombCount.text);
-		Assert.True(warning.activeSelf);
+		Assert.True(warning.activeInHierarchy);
 		Assert.Equal(GameController.GameState.Playing, Game.gameState);
 	}
 
