@@ -256,7 +256,9 @@ public class JobTests : GameTest {
 		Do("tap Sound", "tap Resume");
 		Assert.False(GameManager.isPaused);
 		Assert.Contains("analytics: Pause Game MainTetrisGame / Click / Sound On/Off", output.ToString());
-		Do("tap Pause", "tap Home", "tap PlayTetris");
+		Do("tap Pause", "tap Home");
+		GameManager.score = 0;
+		Do("tap PlayTetris");
 		Assert.Equal(50, GameManager.score);
 		Do("tap Pause", "tap Restart");
 		Assert.Equal(0, GameManager.score);
