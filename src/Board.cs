@@ -337,15 +337,31 @@ public class Board : MonoBehaviour {
                 {
                     bombGenerateCount = 0;
                     var randomedTile = RandomOneFilledTile();
-                    randomedTile.GetComponent<Tile>().SetHaveBomb();
+                    if (randomedTile)
+                    {
+                        randomedTile.GetComponent<Tile>().SetHaveBomb();
+                    }
                 }
             }
         }
         return point;
     }
 
+    // Returns null when no filled tile is left without a bomb.
     public GameObject RandomOneFilledTile()
     {
+        bool hasFreeTile = false;
+        foreach (GameObject filledTile in matrixFill)
+        {
+            if (filledTile && !filledTile.GetComponent<Tile>().isHaveBomb)
+            {
+                hasFreeTile = true;
+            }
+        }
+        if (!hasFreeTile)
+        {
+            return null;
+        }
 
         int indexI = 0;
         int indexJ = 0;
@@ -471,6 +487,11 @@ public class Board : MonoBehaviour {
                 int columnIndex = (int)topLeftIndex.x;
                 for (int i = 0; i < matrixFill.GetLength(0); i++)
                 {
+                    // A tile where a cleared row crosses this column is already handled.
+                    if (tilesToRemove.Contains(new Vector2(i, y)))
+                    {
+                        continue;
+                    }
                     GameObject tile = matrixFill[i, y];
                     float delayMultiplier = 0f;
                     if (i >= columnIndex)

@@ -136,6 +136,8 @@ public class GameController : MonoBehaviour {
 			boardScript.bombGenerateCount = gameProgress.bombGenerateCount;
 			blockList.GetComponent<BlockList> ().RandomBlocks (gameProgress.blockList);
 			pointsScored = gameProgress.pointsScored;
+			// Hats for the 1000-point milestones already passed were given before.
+			currentNumHatAdded = pointsScored / 1000;
 			UpdatePointsScoredText ();
 		} else {
             boardScript.InitBoard (boardHeight, null);

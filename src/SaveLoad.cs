@@ -27,9 +27,9 @@ public static class SaveLoad {
 		
 		BinaryFormatter bf = new BinaryFormatter();
 		// File.Create overwrites any earlier save.
-		FileStream file = File.Create(Application.persistentDataPath + "/savedGames.gd");
-		bf.Serialize(file, saveData);
-		file.Close();
+		using (FileStream file = File.Create(Application.persistentDataPath + "/savedGames.gd")) {
+			bf.Serialize(file, saveData);
+		}
 	}
 	
 	public static GameData LoadGame()

@@ -214,6 +214,16 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
+	public void Job16_FifthPlacementThatEmptiesTheBoardAddsNoBomb() {
+		Start();
+		Save(10, "Bomb", new[] { "aaaaaaaaa." }, Dot, Dot, Dot).bombGenerateCount = 4;
+		Play(10, "Bomb");
+		Assert.True(System.Threading.Tasks.Task.Run(() => Do("place 0 9 0")).Wait(10000));
+		Assert.Equal((GameController.GameState.Playing, 0), (Game.gameState, Board.bombGenerateCount));
+		Assert.DoesNotContain('#', Filled());
+	}
+
+	[Fact]
 	public void Job17_PauseMenuRestartsTogglesAndResumes() {
 		Start();
 		Play(10, "Classic");
