@@ -11,7 +11,7 @@ public class AudioManager : MonoBehaviour
 	public AudioClip fingerMove, drop, returned, newBlocks, gameOver;
 	public AudioClip bombOpen, newMagicHat;
 	private static AudioManager sharedInstance;
-	private static AudioSource sharedAudioSouce, sharedAudioSouceBackground;
+	private static AudioSource sharedAudioSource, sharedAudioSourceBackground;
 	/// <summary>
 	/// The instance is found by the object name "AudioManager" on first use and cached, so that
 	/// object must exist.

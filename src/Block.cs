@@ -26,7 +26,7 @@ public class Block : MonoBehaviour {
       shapeName = blockShapeName;  
     }
     else{
-      _renderMatrix = BlockRandomData.getRandomShapeData2(isSmall, out shapeName);
+      _renderMatrix = BlockRandomData.getRandomShapeData(isSmall, out shapeName);
     }
     
     renderMatrix = _renderMatrix;
@@ -53,8 +53,8 @@ public class Block : MonoBehaviour {
           Tile _tile = newTile.GetComponent<Tile>();
           _tile.shapeName = shapeName;
           
-          float currentWitdh2Scale = Board.tileWidth/newTile.GetComponent<Renderer>().bounds.size.x;
-          newTile.transform.localScale = Vector3.one*currentWitdh2Scale;
+          float currentWidthToScale = Board.tileWidth/newTile.GetComponent<Renderer>().bounds.size.x;
+          newTile.transform.localScale = Vector3.one*currentWidthToScale;
 
           matrix[i,j] = newTile;
         }
@@ -64,18 +64,18 @@ public class Block : MonoBehaviour {
     GetComponent<BoxCollider>().size = new Vector3( Mathf.Max(blockWidth, (Board.tileWidth + Board.padding)*5), Mathf.Max(blockHeight, (Board.tileHeight + Board.padding)*5), 0.0f);
   }
   
-  public int getPointScrored (){
-    int pointScrored = 0;
+  public int getPointScored (){
+    int pointScored = 0;
     
     for(int i = 0; i < matrix.GetLength(0); i ++) {
       for( int j = 0; j < matrix.GetLength(1); j ++) {
         if (matrix[i,j]){
-          pointScrored ++;
+          pointScored ++;
         }
       }
     }
 
-    return pointScrored;
+    return pointScored;
   }
   
   public void UpdateSkin(){

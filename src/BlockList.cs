@@ -94,10 +94,10 @@ public class BlockList : MonoBehaviour {
           int shapeName = 0;
           do{
            if (count == 10){
-            shapeMatrix = BlockRandomData.getRandomShapeData2(true, out shapeName);
+            shapeMatrix = BlockRandomData.getRandomShapeData(true, out shapeName);
              break;
             }
-            shapeMatrix = BlockRandomData.getRandomShapeData2(false,out shapeName);
+            shapeMatrix = BlockRandomData.getRandomShapeData(false,out shapeName);
             count++;
           }while(!board.CheckMatrixCanFillInBoard(shapeMatrix));
           

@@ -38,7 +38,7 @@ public static class BlockRandomData {
 		}
 	}
 
-	public static int[,] getRandomShapeData2 (bool isSmall, out int shapeName) {
+	public static int[,] getRandomShapeData (bool isSmall, out int shapeName) {
 		int index = Random.Range(0, isSmall ? numSmallShapes : shapes.Length);
 		shapeName = shapeColors[index];
 		return shapes[index];

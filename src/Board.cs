@@ -71,41 +71,41 @@ public class Board : MonoBehaviour {
                 var positionX = posX + tileWidth * 0.5f;
                 var positionY = matrixOriginY - tileHeight * 0.5f;
 
-                GameObject block = (GameObject)Instantiate(tilePrefab, new Vector3(positionX, positionY), gameObject.transform.rotation);
-                block.name = "Tile Bgr " + colIndex + " - " + rowIndex;
-                SpriteRenderer spriteRenderer = block.GetComponent<SpriteRenderer>();
+                GameObject tile = (GameObject)Instantiate(tilePrefab, new Vector3(positionX, positionY), gameObject.transform.rotation);
+                tile.name = "Tile Bgr " + colIndex + " - " + rowIndex;
+                SpriteRenderer spriteRenderer = tile.GetComponent<SpriteRenderer>();
                 spriteRenderer.sortingLayerName = "Board";
                 spriteRenderer.sortingOrder = 2;
-                block.transform.parent = gameObject.transform;
-                block.transform.localScale = Vector3.one * tilescaleFactor;
+                tile.transform.parent = gameObject.transform;
+                tile.transform.localScale = Vector3.one * tilescaleFactor;
                 spriteRenderer.sprite = spriteTileBgr;
 
-                matrix[colIndex, rowIndex] = block;
+                matrix[colIndex, rowIndex] = tile;
 
                 if (initMatrix != null)
                 {
                     TileData tileData = initMatrix[colIndex, rowIndex];
                     if (tileData != null)
                     {
-                        block = (GameObject)Instantiate(tilePrefab, new Vector3(positionX, positionY), gameObject.transform.rotation);
-                        spriteRenderer = block.GetComponent<SpriteRenderer>();
-                        block.name = "Tile Fill " + colIndex + " - " + rowIndex;
+                        tile = (GameObject)Instantiate(tilePrefab, new Vector3(positionX, positionY), gameObject.transform.rotation);
+                        spriteRenderer = tile.GetComponent<SpriteRenderer>();
+                        tile.name = "Tile Fill " + colIndex + " - " + rowIndex;
                         spriteRenderer.sortingLayerName = "BoardFill";
-                        block.transform.parent = gameObject.transform;
-                        block.transform.localScale = Vector3.one * tilescaleFactor;
+                        tile.transform.parent = gameObject.transform;
+                        tile.transform.localScale = Vector3.one * tilescaleFactor;
 
                         spriteRenderer.sprite = ThemeModeController.currentSkin.GetBlockSprite(tileData.shapeColorName);
                         spriteRenderer.sortingOrder = tileData.shapeColorName;
 
-                        Tile tile = block.GetComponent<Tile>();
-                        tile.shapeName = tileData.shapeColorName;
+                        Tile tileObj = tile.GetComponent<Tile>();
+                        tileObj.shapeName = tileData.shapeColorName;
                         
                         if(GameController.gameMode == GameController.GameMode.Bomb)
                         {
-                            tile.SetHaveBomb(tileData.bombCount,false);
+                            tileObj.SetHaveBomb(tileData.bombCount,false);
                         }
 
-                        matrixFill[colIndex, rowIndex] = block;
+                        matrixFill[colIndex, rowIndex] = tile;
                     }
                 }
                 posX += tileWidth + padding;
@@ -311,7 +311,7 @@ public class Board : MonoBehaviour {
         {
             ClearHighlightedTiles();
             Block blockObj = block.GetComponent<Block>();
-            point += blockObj.getPointScrored();
+            point += blockObj.getPointScored();
 
             Vector2 topLeftIndex = GetTopLeftIndexOfBlock(block);
             for (int indexI = 0; indexI < blockObj.matrix.GetLength(0); indexI++)
@@ -647,7 +647,7 @@ public class Board : MonoBehaviour {
         highlightedTiles.Clear();
     } 
 
-    public void Explose()
+    public void Explode()
     {
 
         AudioManager.PlaySound(AudioManager.Instance().bombExploded);

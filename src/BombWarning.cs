@@ -14,6 +14,6 @@ public class BombWarning : MonoBehaviour {
 
     public void didExploded()
     {
-        GameController.sharedGameController.board.GetComponent<Board>().Explose();
+        GameController.sharedGameController.board.GetComponent<Board>().Explode();
     }
 }

@@ -38,8 +38,8 @@ public class CanvasBuyMagicHat : CanvasGame
     public void ButtonQuestion()
     {
         GlobalServices.googleAnalytics.LogEvent("Magic Hat Menu", "Click", "View Tutorial", 0);
-        GameObject didRemove = Resources.Load("Prefab/CanvasMagicHatTutorial") as GameObject;
-        Instantiate(didRemove);
+        GameObject tutorial = Resources.Load("Prefab/CanvasMagicHatTutorial") as GameObject;
+        Instantiate(tutorial);
     }
 
 }
