@@ -56,17 +56,14 @@ public class AudioManager : MonoBehaviour
 	/// </summary>
 	public static void UpdateSound() {
 		GameData data = GameData.getSharedGamedata();
-		AudioSource audioSourceButton = AudioSourceButton();
-		AudioSource audioSource = AudioSource();
 		bool isEnable = !data.isSoundOff;
-		audioSourceButton.enabled = isEnable;
-		audioSource.enabled = isEnable;
+		AudioSourceButton().enabled = isEnable;
+		AudioSource().enabled = isEnable;
 	}
 	public static void UpdateMusic() {
 		GameData data = GameData.getSharedGamedata();
-		AudioSource audioSource = AudioSourceMusic();
 		bool isEnable = !data.isMusicOff;
-		audioSource.enabled = isEnable;
+		AudioSourceMusic().enabled = isEnable;
 	}
 	void Awake() 
 	{

@@ -19,28 +19,24 @@ public class Block : MonoBehaviour {
   }
   
   public void RandomBlock(bool isSmall,  int[,] shapeMatrix, int blockShapeName){
-    int[,] _renderMatrix = null;
     if (shapeMatrix != null)
     {
-      _renderMatrix = shapeMatrix;
+      renderMatrix = shapeMatrix;
       shapeName = blockShapeName;  
     }
     else{
-      _renderMatrix = BlockRandomData.getRandomShapeData(isSmall, out shapeName);
+      renderMatrix = BlockRandomData.getRandomShapeData(isSmall, out shapeName);
     }
     
-    renderMatrix = _renderMatrix;
-    matrix = new GameObject[_renderMatrix.GetLength(0), _renderMatrix.GetLength(1)];
+    matrix = new GameObject[renderMatrix.GetLength(0), renderMatrix.GetLength(1)];
     blockWidth = matrix.GetLength(0) * (Board.tileWidth + Board.padding);
     blockHeight = matrix.GetLength(1) * (Board.tileHeight + Board.padding);
     float startX = -blockWidth/2.0f ;
     float startY = blockHeight/2.0f ;
     
     for(int i = 0; i < matrix.GetLength(0); i ++) {
-      string s = string.Empty;
       for( int j = 0; j < matrix.GetLength(1); j ++) {
-        s += _renderMatrix[i,j]  + " ";
-        if (_renderMatrix[i,j] >= 1 ) {
+        if (renderMatrix[i,j] >= 1 ) {
           Vector3 tilePos = new Vector3(startX + Board.tileWidth/2.0f + (Board.tileWidth + Board.padding)*i, startY - Board.tileHeight/2.0f - (Board.tileWidth + Board.padding)*j, 0.0f);
           GameObject newTile = (GameObject)Instantiate(tilePrefab, tilePos, gameObject.transform.rotation);
           newTile.name = "Block Tile " + i + " - " + j;
@@ -97,7 +93,7 @@ public class Block : MonoBehaviour {
         GameObject tile = matrix[i,j];
         if (tile){
           Color baseColor = tile.GetComponent<SpriteRenderer>().color;
-          iTween.ColorTo(tile, iTween.Hash("color", new Color((float)baseColor.r*1.5f, (float)baseColor.g*1.5f, (float)baseColor.b*1.5f),"delay", 0.2f,"time",0.3f,"loopType", iTween.LoopType.loop));                    
+          iTween.ColorTo(tile, iTween.Hash("color", new Color(baseColor.r*1.5f, baseColor.g*1.5f, baseColor.b*1.5f),"delay", 0.2f,"time",0.3f,"loopType", iTween.LoopType.loop));                    
           
         }
       }

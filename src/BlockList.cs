@@ -62,7 +62,7 @@ public class BlockList : MonoBehaviour {
         Vector3 blockPos = new Vector3();
         blockPos.x = originWidth*1.5f;
         
-        GameObject newBlock = (GameObject)Instantiate(blockPrefab);
+        GameObject newBlock = Instantiate(blockPrefab);
         Block _block = newBlock.GetComponent<Block>();
         
         _block.RandomBlock(false, listBlockData[num].matrix, listBlockData[num].blockColor);
@@ -83,7 +83,7 @@ public class BlockList : MonoBehaviour {
         Vector3 blockPos = new Vector3();
         blockPos.x = originWidth*1.5f;
         
-        GameObject newBlock = (GameObject)Instantiate(blockPrefab);
+        GameObject newBlock = Instantiate(blockPrefab);
         Block _block = newBlock.GetComponent<Block>();
         
         if ((GameController.gameMode != GameController.GameMode.Hard)&&(num == randomGameOverIndex)&&(board.CheckGameOver()== null)){

@@ -178,12 +178,11 @@ public class Board : MonoBehaviour {
         testTile.transform.position = blockTopLeftTileRect.center;
         Vector3 blockTopLeftTilePosition = blockTopLeftTileRect.center;
         GameObject boardTopLeftTile = matrix[0,0];
-        Vector3 diff;
        
         Vector3 boardTopLeftTilePosition = new Vector3(boardTopLeftTile.transform.position.x - (tileWidth + padding) / 2,
                                                         boardTopLeftTile.transform.position.y + (tileWidth + padding) / 2);
 
-        diff = blockTopLeftTilePosition - boardTopLeftTilePosition;
+        Vector3 diff = blockTopLeftTilePosition - boardTopLeftTilePosition;
         int indexI = Mathf.FloorToInt(diff.x / (tileWidth + padding));
         int indexJ = Mathf.FloorToInt(-diff.y / (tileHeight + padding));
         
@@ -429,9 +428,8 @@ public class Board : MonoBehaviour {
             {
                 lineFillCount ++;
                 int rowIndex = (int)topLeftIndex.y;
-                for (int j = 0; j < matrixFill.GetLength(1); j++)
+                for (int y = 0; y < matrixFill.GetLength(1); y++)
                 {
-                    int y = j;
                     GameObject tile = matrixFill[x, y];
                     float delayMultiplier = 0f;
                     if (y >= rowIndex)
@@ -456,7 +454,7 @@ public class Board : MonoBehaviour {
                     
                     
                     //play particle (debris and smoke)
-                    ParticleSystem parObj = Instantiate (particleExplosionPrefab)as ParticleSystem;
+                    ParticleSystem parObj = Instantiate (particleExplosionPrefab);
                     parObj.transform.localScale = tile.transform.localScale;
                     parObj.transform.position = tile.transform.position;
                     parObj.startDelay = delayMultiplier * 0.5f / matrixFill.GetLength(1) - 0.05f;
@@ -513,7 +511,7 @@ public class Board : MonoBehaviour {
                     iTween.ScaleTo(tile, iTween.Hash("scale", Vector3.zero, "time", 0.5f / matrixFill.GetLength(0), "delay", delayMultiplier * 0.5f / matrixFill.GetLength(0), "onComplete", "TileScaleToComplete", "onCompleteParams", ht, "onCompleteTarget", gameObject,"easeType",iTween.EaseType.easeInOutBounce));
 
                     //play particle (debris and smoke)
-                    ParticleSystem parObj = Instantiate (particleExplosionPrefab)as ParticleSystem;
+                    ParticleSystem parObj = Instantiate (particleExplosionPrefab);
                     parObj.transform.localScale = tile.transform.localScale;
                     parObj.transform.position = tile.transform.position;
                     parObj.startDelay = delayMultiplier * 0.5f / matrixFill.GetLength(0) - 0.05f;

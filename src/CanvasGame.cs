@@ -19,11 +19,10 @@ public class CanvasGame : MonoBehaviour {
     public virtual void ShowPanelMain()
     {
         Vector3 oldPos = finalPosition;
-        Vector3 newPos = oldPos;
         float yOffset = Screen.height/2f + panelMain.GetComponent<RectTransform>().rect.height/2;
         oldPos += new Vector3(0,yOffset,0);
         panelMain.transform.position = oldPos;
-        iTween.MoveTo(panelMain, iTween.Hash("position",newPos,"time",0.5f,"onComplete","DidShowPanelMain","onCompleteTarget",gameObject));
+        iTween.MoveTo(panelMain, iTween.Hash("position",finalPosition,"time",0.5f,"onComplete","DidShowPanelMain","onCompleteTarget",gameObject));
     }
     public virtual void DidShowPanelMain()
     {

@@ -64,20 +64,18 @@ public class CanvasPause : CanvasGame {
 	}
 	public void UpdateSoundButton() {
 		GameData data = GameData.getSharedGamedata();
-		Image image = imgButtonToogleSound;
 		if(!data.isSoundOff) {
-			image.sprite = spriteSoundOn;
+			imgButtonToogleSound.sprite = spriteSoundOn;
 		} else {
-			image.sprite = spriteSoundOff;
+			imgButtonToogleSound.sprite = spriteSoundOff;
 		}
 	}
 	public void UpdateMusicButton() {
 		GameData data = GameData.getSharedGamedata();
-		Image image = imgButtonToogleMusic;
 		if(!data.isMusicOff) {
-			image.sprite = spriteMusicOn;
+			imgButtonToogleMusic.sprite = spriteMusicOn;
 		} else {
-			image.sprite = spriteMusicOff;
+			imgButtonToogleMusic.sprite = spriteMusicOff;
 		}
 	}
 	/// <summary>

@@ -43,8 +43,7 @@ public static class SaveLoad {
 			{
 				BinaryFormatter bf = new BinaryFormatter();
 				bf.Binder = new GameDataBinder();
-				GameData savedData = (GameData)bf.Deserialize(file);
-				return savedData;
+				return (GameData)bf.Deserialize(file);
 			}
 			catch
 			{

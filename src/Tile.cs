@@ -38,7 +38,7 @@ public class Tile : MonoBehaviour {
         var renderer = GetComponent<SpriteRenderer>();
         renderer.enabled = false;
          GameObject bombPrefab = (GameObject)Resources.Load("Bomb");
-        bombObject =(GameObject) Instantiate(bombPrefab);
+        bombObject = Instantiate(bombPrefab);
         bombObject.transform.parent = transform;
         bombObject.transform.localScale = Vector3.one;
         bombObject.transform.localPosition = new Vector3(0,0);
