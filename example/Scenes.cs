@@ -134,7 +134,7 @@ public static class Scenes {
 	static void BuildMainMenu() {
 		Camera();
 		Background();
-		GameObject logo = Ui(null, "CanvasLogo", 720, 400);
+		GameObject logo = Ui(null, "CanvasLogo", Screen.width, 400);
 		CanvasLogo canvasLogo = logo.AddComponent<CanvasLogo>();
 		canvasLogo.imgHalo = Picture(logo, "Halo", "UI/Halo");
 		canvasLogo.imgCrown = Picture(logo, "Crown", "UI/Crown");
@@ -157,10 +157,10 @@ public static class Scenes {
 	static void BuildGameScene() {
 		Camera();
 		Background();
-		GameObject canvas = Ui(null, "CanvasMain", 720, 1280);
+		GameObject canvas = Ui(null, "CanvasMain", Screen.width, Screen.height);
 		canvas.AddComponent<Canvas>();
-		GameObject menuBar = Ui(canvas, "PanelMainMenu", 720, 150);
-		GameObject admob = Ui(canvas, "PanelAdmob", 720, 100);
+		GameObject menuBar = Ui(canvas, "PanelMainMenu", Screen.width, 150);
+		GameObject admob = Ui(canvas, "PanelAdmob", Screen.width, 100);
 
 		GameObject boardObject = new GameObject("Board");
 		Board board = boardObject.AddComponent<Board>();
@@ -216,7 +216,7 @@ public static class Scenes {
 		Camera();
 		Background();
 		GameManager manager = new GameObject("GameManager").AddComponent<GameManager>();
-		Button(Ui(null, "CanvasTetris", 720, 1280), "Pause", manager.PauseGame);
+		Button(Ui(null, "CanvasTetris", Screen.width, Screen.height), "Pause", manager.PauseGame);
 	}
 
 	static GameObject PausePanel(bool isTetris) {
@@ -255,7 +255,7 @@ public static class Scenes {
 
 	// A full-screen canvas whose main panel slides in, over a dimmed background.
 	static T Panel<T>(string name) where T : CanvasGame, new() {
-		GameObject canvas = Ui(null, name, 720, 1280);
+		GameObject canvas = Ui(null, name, Screen.width, Screen.height);
 		canvas.AddComponent<Canvas>();
 		T panel = canvas.AddComponent<T>();
 		panel.panelBgr = Picture(canvas, "PanelBgr", null).gameObject;

@@ -63,7 +63,7 @@ public class GameController : MonoBehaviour {
 	float hintTime = 0;
 
 	GameObject blockHint;
-	Vector3 blockHintScale = new Vector3(0, 0, 0);
+	Vector3 blockHintScale = Vector3.zero;
 	bool isShowHint;
 
 	public enum GameState{
@@ -418,7 +418,7 @@ public class GameController : MonoBehaviour {
 					} else {
 						// Leaving the hat area restores full size.
 						gameObjectToDrag.transform.localScale = Vector3.one;
-						iTween.RotateTo (magicWandParent, new Vector3 (0, 0, 0), 0.5f);
+						iTween.RotateTo (magicWandParent, Vector3.zero, 0.5f);
 					}
 				}
 			
@@ -499,7 +499,7 @@ public class GameController : MonoBehaviour {
 						}
 
 						gameObjectToDrag = null;
-						iTween.RotateTo (magicWandParent, new Vector3 (0, 0, 0), 0.5f);
+						iTween.RotateTo (magicWandParent, Vector3.zero, 0.5f);
 						draggingMode = false;
 					}
 
@@ -539,7 +539,7 @@ public class GameController : MonoBehaviour {
 		// After 0.9 s the panel flies to the hat and shrinks to nothing. The hat is counted only
 		// when the flight completes.
 		iTween.MoveTo (panelNumHatAdd.gameObject, iTween.Hash ("position", Camera.main.WorldToScreenPoint (magicHat.transform.position),"delay", 0.9f, "time", 0.7f, "onComplete", "DidRunAnimationAddMagicHat", "onCompleteTarget", gameObject));
-		iTween.ScaleTo (panelNumHatAdd.gameObject, iTween.Hash ("scale", new Vector3(0f, 0f, 0f),  "delay", 0.9f, "time", 0.7f));
+		iTween.ScaleTo (panelNumHatAdd.gameObject, iTween.Hash ("scale", Vector3.zero,  "delay", 0.9f, "time", 0.7f));
 	}
 
 	void DidRunAnimationAddMagicHat(){

@@ -41,13 +41,13 @@ public class Tile : MonoBehaviour {
         bombObject = Instantiate(bombPrefab);
         bombObject.transform.parent = transform;
         bombObject.transform.localScale = Vector3.one;
-        bombObject.transform.localPosition = new Vector3(0,0);
+        bombObject.transform.localPosition = Vector3.zero;
         bombObject.GetComponent<Bomb>().textBombCount.text = bombCount.ToString();
         if (effect)
         {
             
             AudioManager.PlaySound(AudioManager.Instance().bombOpen);
-            iTween.RotateTo(bombObject, new Vector3(0,0),2f);
+            iTween.RotateTo(bombObject, Vector3.zero,2f);
         }
         else
         {
