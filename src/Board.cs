@@ -411,7 +411,7 @@ public class Board : MonoBehaviour {
         int bombScored = 0;
         ArrayList tilesToRemove = new ArrayList();
 
-        // check rows
+        // check columns
         for (int i = 0; i < blockObj.matrix.GetLength(0); i++)
         {
             bool needRemove = true;
@@ -463,7 +463,7 @@ public class Board : MonoBehaviour {
             }
         }
         
-        // check columns
+        // check rows
         for (int j = 0; j < blockObj.matrix.GetLength(1); j++)
         {
 
@@ -485,7 +485,7 @@ public class Board : MonoBehaviour {
                 int columnIndex = (int)topLeftIndex.x;
                 for (int i = 0; i < matrixFill.GetLength(0); i++)
                 {
-                    // A tile where a cleared row crosses this column is already handled.
+                    // A tile where a cleared column crosses this row is already handled.
                     if (tilesToRemove.Contains(new Vector2(i, y)))
                     {
                         continue;

@@ -99,8 +99,8 @@ public class GameController : MonoBehaviour {
 		float cameraHalfHeight = cameraBounds.size.y / 2f;
 
 		// UI size divided by 100 gives world units, so 100 canvas units equal one world unit.
-		// Lines 100-101 multiply by 100 for the same reason. Example: a 150-unit banner is 1.5
-		// world units high.
+		// The canvas offsets below multiply by 100 for the same reason. Example: a 150-unit banner
+		// is 1.5 world units high.
 		admobHeight = panelAdmob.GetComponent<RectTransform> ().rect.size.y/100f;
 
 		RectTransform mainCanvasRect = canvasMain.GetComponent<RectTransform> ();
