@@ -5,7 +5,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
-// The rules that the jobs rest on.
+// The rules that play rests on.
 public class RuleTests : GameTest {
 
 	// A bar along row 0 completes the filled columns under it, and row 0 when its right half is filled.

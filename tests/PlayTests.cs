@@ -6,12 +6,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test for each job in shared/jobs.md, played through the example's scenes.
-public class JobTests : GameTest {
-	public JobTests() : base(false) {}
+// One test for each thing the game offers, played through the example's scenes.
+public class PlayTests : GameTest {
+	public PlayTests() : base(false) {}
 
 	[Fact]
-	public void Job01_StartUpSignsInStoresSettingsAndOpensTheMenu() {
+	public void StartUpSignsInStoresSettingsAndOpensTheMenu() {
 		Data.isMusicOff = true;
 		Start();
 		Assert.Equal("MainMenuScene", Application.loadedLevelName);
@@ -26,7 +26,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job02_NewGamePanelPicksSizeAndMode() {
+	public void NewGamePanelPicksSizeAndMode() {
 		Start();
 		Do("tap Play11x11", "tap Close");
 		Assert.Equal("MainMenuScene", Application.loadedLevelName);
@@ -38,7 +38,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job03_PlayTetrisLoadsTheTetrisScene() {
+	public void PlayTetrisLoadsTheTetrisScene() {
 		Start();
 		Do("tap PlayTetris");
 		Assert.Equal("MainTetrisGame", Application.loadedLevelName);
@@ -46,7 +46,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job04_LeaderboardShowsReportedScores() {
+	public void LeaderboardShowsReportedScores() {
 		Start();
 		Save(10, "Classic", Holes(), Dot, Square, Square);
 		Play(10, "Classic");
@@ -59,7 +59,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job05_SkinPanelHighlightsAndAppliesTheSkin() {
+	public void SkinPanelHighlightsAndAppliesTheSkin() {
 		Start();
 		Data.currentSkinIndex = 1;
 		Do("tap Settings");
@@ -73,14 +73,14 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job06_RateOpensTheStorePage() {
+	public void RateOpensTheStorePage() {
 		Start();
 		Do("tap Rate");
 		Assert.Contains("open url: market://details?id=", output.ToString());
 	}
 
 	[Fact]
-	public void Job07_RemoveAdsNeedsAPaidPurchase() {
+	public void RemoveAdsNeedsAPaidPurchase() {
 		Start();
 		Do("tap NoAds");
 		Assert.True(Data.isAdmobEnable);
@@ -92,7 +92,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job08_DayNightFlipsTheGrid() {
+	public void DayNightFlipsTheGrid() {
 		Start();
 		SpriteRenderer grid = Find("BackgroundGrid").GetComponent<SpriteRenderer>();
 		Assert.Equal(("Skin/Skin1Grid", Utilities.hexToColor("#444444")), (grid.sprite.name, grid.color));
@@ -102,7 +102,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job09_ExitQuitsAndSaves() {
+	public void ExitQuitsAndSaves() {
 		Start();
 		Data.numMagicHat = 7;
 		Do("tap ExitText");
@@ -111,7 +111,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job10_MenuLogoAnimatesAndBackgroundCovers() {
+	public void MenuLogoAnimatesAndBackgroundCovers() {
 		Start();
 		Assert.Equal(-180, Find("Halo").transform.rotation.eulerAngles.z);
 		Assert.Equal(Vector3.one * 1.1f, Find("Crown").transform.localScale);
@@ -119,7 +119,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job11_PlacingScoresClearsSavesAndResumes() {
+	public void PlacingScoresClearsSavesAndResumes() {
 		Start();
 		Save(10, "Classic", new[] { "..aaaaaaaa", "", "a", "a", "a", "a", "a", "a", "a", "a" }, Square);
 		Play(10, "Classic");
@@ -138,7 +138,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job12_GameOverKeepsBestScoreAndRestarts() {
+	public void GameOverKeepsBestScoreAndRestarts() {
 		Start();
 		Save(10, "Classic", Holes(), Dot, Square, Square).pointsScored = 100;
 		Play(10, "Classic");
@@ -154,7 +154,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job13_HintPulsesAFittingBlockUntilTouched() {
+	public void HintPulsesAFittingBlockUntilTouched() {
 		Start();
 		Play(10, "Classic");
 		GameObject block = Waiting(0);
@@ -168,7 +168,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job14_MagicHatSwapsForASmallBlock() {
+	public void MagicHatSwapsForASmallBlock() {
 		Start();
 		Save(10, "Classic", new string[0], Bar, Bar, Bar);
 		Play(10, "Classic");
@@ -181,7 +181,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job15_HatShopBuysHatsAndShowsTheTutorial() {
+	public void HatShopBuysHatsAndShowsTheTutorial() {
 		Start();
 		Play(10, "Classic");
 		Do("tap HatShop", "tap Buy");
@@ -203,7 +203,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job16_BombExplodesAndEndsTheGame() {
+	public void BombExplodesAndEndsTheGame() {
 		Start();
 		Save(10, "Bomb", new[] { "", "", "", "...1", "", ".....a" }, Dot, Dot, Dot).bombGenerateCount = 4;
 		Play(10, "Bomb");
@@ -214,7 +214,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job16_FifthPlacementThatEmptiesTheBoardAddsNoBomb() {
+	public void FifthPlacementThatEmptiesTheBoardAddsNoBomb() {
 		Start();
 		Save(10, "Bomb", new[] { "aaaaaaaaa." }, Dot, Dot, Dot).bombGenerateCount = 4;
 		Play(10, "Bomb");
@@ -224,7 +224,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job17_PauseMenuRestartsTogglesAndResumes() {
+	public void PauseMenuRestartsTogglesAndResumes() {
 		Start();
 		Play(10, "Classic");
 		Do("place 0 0 0", "tap Pause");
@@ -246,7 +246,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job18_NextSkinReskinsBoardAndBlocks() {
+	public void NextSkinReskinsBoardAndBlocks() {
 		Start();
 		Save(10, "Classic", new[] { "c" }, Dot, Dot, Dot);
 		Play(10, "Classic");
@@ -257,7 +257,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job19_TetrisPauseKeepsProgressAndResumes() {
+	public void TetrisPauseKeepsProgressAndResumes() {
 		Start();
 		Do("tap PlayTetris");
 		GameManager.score = 50;
@@ -276,7 +276,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job20_TetrisGameOverCountsUpTheScore() {
+	public void TetrisGameOverCountsUpTheScore() {
 		Start();
 		Do("tap PlayTetris");
 		GameManager.score = 70;
@@ -291,7 +291,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job21_BackgroundSavesAndReturnsTheDraggedBlock() {
+	public void BackgroundSavesAndReturnsTheDraggedBlock() {
 		Start();
 		Play(10, "Classic");
 		File.Delete(Application.persistentDataPath + "/savedGames.gd");
@@ -307,7 +307,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job22_CorruptSaveGivesDefaults() {
+	public void CorruptSaveGivesDefaults() {
 		File.WriteAllText(Application.persistentDataPath + "/savedGames.gd", "not a save");
 		File.WriteAllText(Application.persistentDataPath + "/savedProgress.gd", "not a save");
 		Start();
@@ -316,7 +316,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job23_GradientColoursVerticesByHeight() {
+	public void GradientColoursVerticesByHeight() {
 		Gradient gradient = new GameObject("Title").AddComponent<Gradient>();
 		gradient.bottomColor = new Color32(0, 0, 0, 255);
 		gradient.topColor = new Color32(200, 100, 40, 255);
